@@ -47,7 +47,7 @@ public class SelectManOrWoman : MonoBehaviour {
 
 	public string name;
 
-	string GetManName() {
+	public static string GetManName() {
 		// Range excludes 10, so cases 0 to 9 cover every value and the default name is never
 		// returned.
 		int r = Random.Range (0, 10);
@@ -87,7 +87,7 @@ public class SelectManOrWoman : MonoBehaviour {
 		return name;
 	}
 
-	string GetLadyName() {
+	public static string GetLadyName() {
 		// Same as the man's list: the default name is never returned.
 		int r = Random.Range (0, 10);
 		string name = "Olivia";
