@@ -203,7 +203,7 @@ public class AgentBehaviour : MonoBehaviour {
 		} else {
 			name = LevelController.GetRandomName (isMale);
 		}
-		CaptionManager.ShowCaption ("Oh hi " + LevelController.agentName + ".", targetCol, transform.position, 3f);
+		CaptionManager.ShowCaption ("Oh hi " + name + ".", targetCol, transform.position, 3f);
 
 		_broadCastTimer = Time.realtimeSinceStartup;
 		timeTilNextBroadCast = Random.Range (3f, 10f);
@@ -251,6 +251,10 @@ public class AgentBehaviour : MonoBehaviour {
 		// numGoalsCompleted is 0 after a reset, so this always indexes inside the array.
 		targetGoal = tasksToDo [numGoalsCompleted];
 		UpdateGoal ();
+		// No task follows FinalPos, so staying in it completes nothing more.
+		if (!npc && taskName == "FinalPos") {
+			targetGoal = -1;
+		}
 	}
 
 	void InitTask() {

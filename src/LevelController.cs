@@ -11,12 +11,9 @@ public class LevelController : MonoBehaviour {
 	public static bool AgentIsMale;
 	public static string agentName;
 
-	static bool levelEnded;
-
 	void Awake () {
 		AgentIsMale = PlayerPrefs.GetInt ("IsMan") == 1;
 		agentName = PlayerPrefs.GetString ("AgentName");
-		levelEnded = false;
 	}
 
 	public static string GetRandomName(bool isMale) {
@@ -26,12 +23,7 @@ public class LevelController : MonoBehaviour {
 		return SelectManOrWoman.GetLadyName ();
 	}
 
-	// Reached every frame while the agent stands in FinalPos, so it acts once per level.
 	public static void LoadEndOfLevel() {
-		if (levelEnded) {
-			return;
-		}
-		levelEnded = true;
 		PlayerPrefs.SetInt ("MissionNo", PlayerPrefs.GetInt ("MissionNo", 1) + 1);
 		TransitionManager.TransitionToScene ("TitleScreen");
 	}

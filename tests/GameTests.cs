@@ -109,10 +109,14 @@ public class GameTests {
 			a.nma.enabled = false;
 		}
 		Text caption = Caption;
+		AgentBehaviour agent = Agent;
+		agent.timeTilNextBroadCast = float.MaxValue;
+		LevelController.agentName = "Sam";
 		Example.Play (11 * Second, () => caption.text != "");
-		Assert.Equal ("Oh hi " + LevelController.agentName + ".", caption.text);
+		// A tricky worker is greeted by a name of its own.
+		Assert.NotEqual ("Oh hi Sam.", caption.text);
 		Vector3 at = caption.transform.position;
-		Assert.Contains (agents, a => (!a.npc || a.tricky) && a.transform.position == at);
+		Assert.Contains (agents, a => a.tricky && a.transform.position == at);
 		Assert.Equal (agents.Where (a => a.npc).OrderBy (a => (a.transform.position - at).magnitude).First ().col, caption.color);
 		foreach (AgentBehaviour a in agents) {
 			a.timeTilNextBroadCast = float.MaxValue;
@@ -121,6 +125,9 @@ public class GameTests {
 		Example.Play (4 * Second, () => caption.text == "");
 		Assert.Equal ("", caption.text);
 		Assert.InRange (Time.time - shown, 2.9f, 3.1f);
+		agent.timeTilNextBroadCast = 0;
+		Example.Play (1);
+		Assert.Equal ("Oh hi Sam.", caption.text);
 	}
 
 	[Fact]
