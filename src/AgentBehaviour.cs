@@ -66,7 +66,7 @@ public class AgentBehaviour : MonoBehaviour {
 			List<int> listTasks = new List<int> (tasksToDo);
 			// Upper bound is Count + 1 so task 10 can land anywhere, including after the last
 			// task.
-			listTasks.Insert( Random.Range (0, listTasks.Count + 1), 10);
+			listTasks.Insert( Random.Range (0, listTasks.Count + 1), TaskTriggers.SECRETDOORINDEX);
 			tasksToDo = listTasks.ToArray ();
 
 			for (int i = 0; i < tasksToDo.Length; i++) {

@@ -59,7 +59,7 @@ public class GameTests {
 			Assert.Equal (a.npc ? 5 : 6, a.tasksToDo.Length);
 		}
 		AgentBehaviour agent = Agent;
-		Assert.Single (agent.tasksToDo, 10);
+		Assert.Single (agent.tasksToDo, TaskTriggers.SECRETDOORINDEX);
 		Assert.Same (agent.tasksToDo, LevelController.agentsTasks);
 		Assert.Equal (PlayerPrefs.GetInt ("IsMan") == 1 ? "ManBody" : "WomanBody", agent.anim.gameObject.name);
 		Assert.Equal (PlayerPrefs.GetString ("AgentName"), LevelController.agentName);
