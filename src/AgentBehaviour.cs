@@ -127,12 +127,12 @@ public class AgentBehaviour : MonoBehaviour {
 			isMale = false;
 		}
 		if (gender == 0) {
-			GameObject go = Instantiate (cp.characters [0], pos, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate (cp.characters [0], pos, Quaternion.identity);
 			anim = go.GetComponent<Animator> ();
 			go.transform.parent = this.transform;
 			go.transform.localEulerAngles = Vector3.zero;
 		} else {
-			GameObject go = Instantiate (cp.characters [1], pos, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate (cp.characters [1], pos, Quaternion.identity);
 			anim = go.GetComponent<Animator> ();
 			go.transform.parent = this.transform;
 			go.transform.localEulerAngles = Vector3.zero;
