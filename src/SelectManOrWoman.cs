@@ -35,7 +35,7 @@ public class SelectManOrWoman : MonoBehaviour {
 
 		PlayerPrefs.SetInt ("CamMode", 1);
 
-		missionText.text = "Mission " + missionNo + "";
+		missionText.text = "Mission " + missionNo;
 		description.text = name + ". Employee of an organisation of high interest.";
 	}
 
